@@ -23,9 +23,9 @@ public class CoinPlacer : MonoBehaviour
     {
         for (int i = 0; i < EmptyTransforms.Length; i++)
         {
-            // The integer Random.Range excludes its maximum, so the roll is 1 to 99. A chance of 0
-            // never spawns; 99 or 100 always spawns.
-            if (ChanceForSpawn >= Random.Range(1, 100))
+            // The integer Random.Range excludes its maximum, so the roll is 1 to 100. A chance of 0
+            // never spawns; 100 always spawns.
+            if (ChanceForSpawn >= Random.Range(1, 101))
                 _coinsList.Add(Instantiate(CoinlePrefab, EmptyTransforms[i].position, Quaternion.identity) as GameObject);
         }
     }

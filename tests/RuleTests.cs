@@ -9,6 +9,19 @@ public class RuleTests : EngineTest
 {
     static int[] Table() => Enumerable.Range(0, 4).Select(i => PlayerPrefs.GetInt("HighScore" + i)).ToArray();
 
+    static Transform[] Spots(int count) => Enumerable.Range(0, count).Select(i => new GameObject("Spot").transform).ToArray();
+
+    static GameObject Prefab(string tag)
+    {
+        var holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        var prefab = new GameObject(tag) { tag = tag };
+        prefab.transform.parent = holder.transform;
+        return prefab;
+    }
+
+    static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
+
     [Fact]
     public void SaveHighScoreInsertsIntoTheTopFourOnceUntilToggled()
     {
@@ -29,5 +42,37 @@ public class RuleTests : EngineTest
         score.text = "34";
         save.SaveHighScore(score);
         Assert.Equal(new[] { 50, 40, 40, 35 }, Table());
+    }
+
+    [Fact]
+    public void PlacersPickByWeightAndRollTheirSpawnChances()
+    {
+        var placers = new GameObject("Placers");
+        GameObject a = Prefab("A"), b = Prefab("B"), c = Prefab("C");
+        var weighted = placers.AddComponent<RandomObjectPlacer>();
+        weighted.ObjectPrefabs = new[] { a, b, c };
+        weighted.ChanceForObject = new[] { 1, 0, 3 };
+        weighted.EmptyTransforms = Spots(400);
+        var never = placers.AddComponent<RandomObjectPlacer>();
+        never.ObjectPrefabs = new[] { b };
+        never.ChanceForObject = new[] { 1 };
+        never.ChanceForSpawn = 0;
+        never.EmptyTransforms = Spots(50);
+        var coins = placers.AddComponent<CoinPlacer>();
+        coins.CoinlePrefab = Prefab("Untagged");
+        coins.ChanceForSpawn = 99;
+        coins.EmptyTransforms = Spots(400);
+        var upright = placers.AddComponent<ObjectPlacer>();
+        upright.ObjectPrefab = Prefab("D");
+        upright.EmptyTransforms = Spots(3);
+        Frames(1);
+        Assert.Equal(0, Count("B"));
+        Assert.InRange(Count("A"), 70, 130);
+        Assert.Equal(400, Count("A") + Count("C"));
+        Assert.InRange(Count("Coin"), 380, 399);
+        Assert.All(GameObject.FindGameObjectsWithTag("D"), d => Assert.Equal(0f, d.transform.eulerAngles.y));
+        Object.Destroy(placers);
+        Frames(1);
+        Assert.Equal(0, Count("A") + Count("C") + Count("Coin") + Count("D"));
     }
 }
