@@ -75,4 +75,18 @@ public class RuleTests : EngineTest
         Frames(1);
         Assert.Equal(0, Count("A") + Count("C") + Count("Coin") + Count("D"));
     }
+
+    [Theory]
+    [InlineData(null, null, "LSLG")]
+    [InlineData(3, 1, "HSLG")]
+    [InlineData(1, 3, "LSHG")]
+    [InlineData(4, 1, "LSLG")]
+    public void QualityLevelIsPickedFromTheShadowAndGraphicsDigits(int? shadows, int? graphics, string level)
+    {
+        if (shadows != null) PlayerPrefs.SetInt("ShadowsQuality", shadows.Value);
+        if (graphics != null) PlayerPrefs.SetInt("GraphicsQuality", graphics.Value);
+        new GameObject("Quality", typeof(LoadQualitySettings));
+        Frames(1);
+        Assert.Equal(level, QualitySettings.names[QualitySettings.GetQualityLevel()]);
+    }
 }
