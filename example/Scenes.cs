@@ -36,8 +36,9 @@ public static class Scenes
     public static bool Slide(string name, float value)
     {
         var slider = GameObject.Find(name).GetComponent<Slider>();
-        if (TakesInput(slider)) slider.value = value;
-        return TakesInput(slider);
+        if (!TakesInput(slider)) return false;
+        slider.value = value;
+        return true;
     }
 
     /// <summary>Runs frames; while grounded, the player touches the nearest terrain tile in each.</summary>
@@ -82,9 +83,9 @@ public static class Scenes
         var click = new AudioClip { name = "Click" };
         var effects = new AudioMixerGroup { name = "Sound Effects" };
         AudioMixer normal = new AudioMixer("MasterVolume"), cardboard = new AudioMixer("CardboardMasterVolume");
-        Button MenuButton(string name, Menu menu, Action listener)
+        Button MenuButton(string name, Menu menu, params Action[] listeners)
         {
-            var button = MakeButton(name, menu, listener);
+            var button = MakeButton(name, menu, listeners);
             Add<ButtonSound>(button.gameObject, s => { s.sound = click; s.mixerGroup = effects; });
             return button;
         }
@@ -107,7 +108,7 @@ public static class Scenes
         var volume = Make("Volume Slider", settings.gameObject, typeof(Slider));
         Add<VolumeChange>(volume, v => { v.NormalMixerGroup = normal; v.CardboardMixerGroup = cardboard; });
         Sprite muted = new Sprite { name = "Muted" }, unmuted = new Sprite { name = "Unmuted" };
-        var mute = MenuButton("Mute Button", settings, null).gameObject;
+        var mute = MenuButton("Mute Button", settings).gameObject;
         mute.AddComponent<Image>().sprite = unmuted;
         Add<MuteMaster>(mute, m => { m.muted = muted; m.unmuted = unmuted; m.NormalMixerGroup = normal; m.CardboardMixerGroup = cardboard; });
         Slider graphics = QualitySlider("Graphics Slider", settings, "GraphicsQuality", 2f), shadows = QualitySlider("Shadows Slider", settings, "ShadowsQuality", 1f);
@@ -195,7 +196,7 @@ public static class Scenes
 
         Add<DisplayUpdatedScore>(Make("End Score Text", endMenu.gameObject, typeof(Text)));
         Add<DisplayUpdatedPlayerPrefs>(Make("Cash Text", endMenu.gameObject, typeof(Text)), d => d.key = "Cash");
-        var saveMe = MakeButton("Save Me Button", endMenu, null);
+        var saveMe = MakeButton("Save Me Button", endMenu);
         var price = Add<SaveMePriceController>(saveMe.gameObject, s => s.PriceText = Make("Price Text", saveMe.gameObject, typeof(Text)).GetComponent<Text>());
         saveMe.onClick.AddListener(price.Saved);
         saveMe.onClick.AddListener(save.ToggleAlreadySaved);
@@ -259,7 +260,7 @@ public static class Scenes
     static Button MakeButton(string name, Menu menu, params Action[] listeners)
     {
         var button = Make(name, menu.gameObject, typeof(Button)).GetComponent<Button>();
-        foreach (var listener in listeners ?? new Action[0]) button.onClick.AddListener(listener);
+        foreach (var listener in listeners) button.onClick.AddListener(listener);
         return button;
     }
 }

@@ -227,17 +227,18 @@ public class GameplayTests : EngineTest
         Play();
         Look(60f, 0f, 0f);
         Frames(1);
-        Assert.True(Get<Menu>("Bottom Menu").IsOpen);
-        Assert.False(Get<MenuComponent>("Score Text").IsOpen);
-        Assert.True(Get<Animator>("Pause Image").GetCurrentAnimatorStateInfo(0).IsName("Pause"));
-        Assert.Equal(RigidbodyConstraints.FreezePosition, Body.constraints);
-        Assert.NotNull(GameObject.Find("Reticle"));
+        AssertPaused(true);
         Look(0f, 0f, 0f);
         Frames(1);
-        Assert.False(Get<Menu>("Bottom Menu").IsOpen);
-        Assert.True(Get<MenuComponent>("Score Text").IsOpen);
-        Assert.True(Get<Animator>("Pause Image").GetCurrentAnimatorStateInfo(0).IsName("Play"));
-        Assert.Equal(RigidbodyConstraints.None, Body.constraints);
-        Assert.Null(GameObject.Find("Reticle"));
+        AssertPaused(false);
+    }
+
+    static void AssertPaused(bool paused)
+    {
+        Assert.Equal(paused, Get<Menu>("Bottom Menu").IsOpen);
+        Assert.Equal(!paused, Get<MenuComponent>("Score Text").IsOpen);
+        Assert.True(Get<Animator>("Pause Image").GetCurrentAnimatorStateInfo(0).IsName(paused ? "Pause" : "Play"));
+        Assert.Equal(paused ? RigidbodyConstraints.FreezePosition : RigidbodyConstraints.None, Body.constraints);
+        Assert.Equal(paused, GameObject.Find("Reticle") != null);
     }
 }
