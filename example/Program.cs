@@ -117,9 +117,7 @@ string HighScores() => string.Join(",", Enumerable.Range(0, 4).Select(i => Playe
 string Sounds() => string.Join(",", Get<AudioSource>("Player").played.Select(c => c.name));
 string Mixers()
 {
-    var volume = Get<VolumeChange>("Volume Slider");
-    volume.NormalMixerGroup.GetFloat("MasterVolume", out float normal);
-    volume.CardboardMixerGroup.GetFloat("CardboardMasterVolume", out float cardboard);
+    var (normal, cardboard) = Scenes.Mixers();
     return $"{normal}/{cardboard}";
 }
 string Gameplay() =>

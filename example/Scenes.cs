@@ -68,6 +68,15 @@ public static class Scenes
     public static void Look(float pitch, float yaw, float roll) =>
         GameObject.Find("Head").transform.eulerAngles = new Vector3(pitch, yaw, roll);
 
+    /// <summary>The levels the main menu's two mixers hold, read through the volume slider's VolumeChange.</summary>
+    public static (float normal, float cardboard) Mixers()
+    {
+        var volume = GameObject.Find("Volume Slider").GetComponent<VolumeChange>();
+        volume.NormalMixerGroup.GetFloat("MasterVolume", out float normal);
+        volume.CardboardMixerGroup.GetFloat("CardboardMasterVolume", out float cardboard);
+        return (normal, cardboard);
+    }
+
     static bool TakesInput(Selectable selectable)
     {
         for (var t = selectable.transform; t != null; t = t.parent)

@@ -10,14 +10,6 @@ public class MenuTests : EngineTest
 {
     public MenuTests() => Load(ESceneNames.MainMenu);
 
-    static (float, float) Mixers()
-    {
-        var volume = Get<VolumeChange>("Volume Slider");
-        volume.NormalMixerGroup.GetFloat("MasterVolume", out float normal);
-        volume.CardboardMixerGroup.GetFloat("CardboardMasterVolume", out float cardboard);
-        return (normal, cardboard);
-    }
-
     static void OpenSettings()
     {
         Assert.True(Click("Settings Button"));
