@@ -192,7 +192,8 @@ namespace UnityEngine
         public static void Frame(Action contacts = null)
         {
             Time.deltaTime = frameTime * Time.timeScale;
-            for (var fresh = Live().Where(b => !b.started).ToList(); fresh.Count > 0; fresh = Live().Where(b => !b.started).ToList())
+            // Behaviours that a Start creates get their Start in the same frame.
+            for (List<Behaviour> fresh; (fresh = Live().Where(b => !b.started).ToList()).Count > 0;)
                 foreach (var behaviour in fresh)
                     if (behaviour.Live && !behaviour.started)
                     {
