@@ -26,7 +26,7 @@ public class CoinPlacer : MonoBehaviour
             // The integer Random.Range excludes its maximum, so the roll is 1 to 100. A chance of 0
             // never spawns; 100 always spawns.
             if (ChanceForSpawn >= Random.Range(1, 101))
-                _coinsList.Add(Instantiate(CoinlePrefab, EmptyTransforms[i].position, Quaternion.identity) as GameObject);
+                _coinsList.Add(Instantiate(CoinlePrefab, EmptyTransforms[i].position, Quaternion.identity));
         }
     }
 

@@ -72,49 +72,49 @@ public class LevelGenerator : MonoBehaviour
         {
             if (x == 0 && y == 0)
             {
-                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x - (segmentSize.y) + 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z + (segmentSize.x) - 10f), _segments[1, 1].transform.rotation) as GameObject;
+                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x - (segmentSize.y) + 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z + (segmentSize.x) - 10f), _segments[1, 1].transform.rotation);
                 _existingSegments[x, y] = true;
             }
             if (x == 0 && y == 1)
             {
-                _segments[x, y] = Instantiate(CenterSegmentPrefabs[Random.Range(0, CenterSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z + (segmentSize.x) - 10f), _segments[1, 1].transform.rotation) as GameObject;
+                _segments[x, y] = Instantiate(CenterSegmentPrefabs[Random.Range(0, CenterSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z + (segmentSize.x) - 10f), _segments[1, 1].transform.rotation);
                 _existingSegments[x, y] = true;
             }
             if (x == 0 && y == 2)
             {
                 // Right-hand side tiles reuse the side prefabs, turned 180 degrees about z
                 // relative to the centre tile.
-                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x + (segmentSize.y) - 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z + (segmentSize.x) - 10f), _segments[1, 1].transform.rotation * Quaternion.Euler(0f, 0f, 180f)) as GameObject;
+                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x + (segmentSize.y) - 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z + (segmentSize.x) - 10f), _segments[1, 1].transform.rotation * Quaternion.Euler(0f, 0f, 180f));
                 _existingSegments[x, y] = true;
             }
             if (x == 1 && y == 0)
             {
-                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x - (segmentSize.y) + 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z), _segments[1, 1].transform.rotation) as GameObject;
+                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x - (segmentSize.y) + 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z), _segments[1, 1].transform.rotation);
                 _existingSegments[x, y] = true;
             }
             if (x == 1 && y == 1)
             {
-                _segments[x, y] = Instantiate(CenterSegmentPrefabs[Random.Range(0, CenterSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z), _segments[1, 1].transform.rotation) as GameObject;
+                _segments[x, y] = Instantiate(CenterSegmentPrefabs[Random.Range(0, CenterSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z), _segments[1, 1].transform.rotation);
                 _existingSegments[x, y] = true;
             }
             if (x == 1 && y == 2)
             {
-                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x + (segmentSize.y) - 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z), _segments[1, 1].transform.rotation * Quaternion.Euler(0f, 0f, 180f)) as GameObject;
+                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x + (segmentSize.y) - 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z), _segments[1, 1].transform.rotation * Quaternion.Euler(0f, 0f, 180f));
                 _existingSegments[x, y] = true;
             }
             if (x == 2 && y == 0)
             {
-                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x - (segmentSize.y) + 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z - (segmentSize.x) + 10f), _segments[1, 1].transform.rotation) as GameObject;
+                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x - (segmentSize.y) + 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z - (segmentSize.x) + 10f), _segments[1, 1].transform.rotation);
                 _existingSegments[x, y] = true;
             }
             if (x == 2 && y == 1)
             {
-                _segments[x, y] = Instantiate(CenterSegmentPrefabs[Random.Range(0, CenterSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z - (segmentSize.x) + 10f), _segments[1, 1].transform.rotation) as GameObject;
+                _segments[x, y] = Instantiate(CenterSegmentPrefabs[Random.Range(0, CenterSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z - (segmentSize.x) + 10f), _segments[1, 1].transform.rotation);
                 _existingSegments[x, y] = true;
             }
             if (x == 2 && y == 2)
             {
-                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x + (segmentSize.y) - 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z - (segmentSize.x) + 10f), _segments[1, 1].transform.rotation * Quaternion.Euler(0f, 0f, 180f)) as GameObject;
+                _segments[x, y] = Instantiate(SideSegmentPrefabs[Random.Range(0, SideSegmentPrefabs.Length)], new Vector3(_segments[1, 1].transform.position.x + (segmentSize.y) - 1f, _segments[1, 1].transform.position.y, _segments[1, 1].transform.position.z - (segmentSize.x) + 10f), _segments[1, 1].transform.rotation * Quaternion.Euler(0f, 0f, 180f));
                 _existingSegments[x, y] = true;
             }
         }

@@ -21,14 +21,14 @@ public class ObjectPlacer : MonoBehaviour
             // Places exactly one instance at every transform, with no chance roll.
             for (int i = 0; i < EmptyTransforms.Length; i++)
             {
-                _objectList.Add(Instantiate(ObjectPrefab, EmptyTransforms[i].position, Quaternion.Euler(0f, Random.Range(0f, 360f), 0f)) as GameObject);
+                _objectList.Add(Instantiate(ObjectPrefab, EmptyTransforms[i].position, Quaternion.Euler(0f, Random.Range(0f, 360f), 0f)));
             }
         }
         else
         {
             for (int i = 0; i < EmptyTransforms.Length; i++)
             {
-                _objectList.Add(Instantiate(ObjectPrefab, EmptyTransforms[i].position, Quaternion.identity) as GameObject);
+                _objectList.Add(Instantiate(ObjectPrefab, EmptyTransforms[i].position, Quaternion.identity));
             }
         }
     }

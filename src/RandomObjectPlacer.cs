@@ -42,7 +42,7 @@ public class RandomObjectPlacer : MonoBehaviour
                     {
                         if (rand <= ChanceForObject[k])
                         {
-                            _objectsList.Add(Instantiate(ObjectPrefabs[k], EmptyTransforms[i].position, Quaternion.Euler(0f, Random.Range(0f, 360f), 0f)) as GameObject);
+                            _objectsList.Add(Instantiate(ObjectPrefabs[k], EmptyTransforms[i].position, Quaternion.Euler(0f, Random.Range(0f, 360f), 0f)));
                             break;
                         }
                     }
@@ -60,7 +60,7 @@ public class RandomObjectPlacer : MonoBehaviour
                     {
                         if (rand <= ChanceForObject[k])
                         {
-                            _objectsList.Add(Instantiate(ObjectPrefabs[k], EmptyTransforms[i].position, Quaternion.identity) as GameObject);
+                            _objectsList.Add(Instantiate(ObjectPrefabs[k], EmptyTransforms[i].position, Quaternion.identity));
                             break;
                         }
                     }
