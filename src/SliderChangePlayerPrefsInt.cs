@@ -21,10 +21,10 @@ public class SliderChangePlayerPrefsInt : MonoBehaviour
             PlayerPrefs.SetInt(Key, (int)_slider.value);
 
         //Add a listener for when the slider value is changed,
-        _slider.onValueChanged.AddListener((float a) => { ChangeGraphicsQuality(); });
+        _slider.onValueChanged.AddListener((float a) => { SaveSliderValue(); });
     }
 
-    private void ChangeGraphicsQuality()
+    private void SaveSliderValue()
     {
         //Update the playerprefs value to equal the new slider value
         PlayerPrefs.SetInt(Key, (int)_slider.value);
