@@ -60,7 +60,7 @@ public class LevelGenerator : MonoBehaviour
         }
     }
 
-    void CreateIfEmpty(bool segmentBool, int x, int y)
+    void CreateIfEmpty(bool segmentExists, int x, int y)
     {
         // Tile spacing comes from the mesh bounds. Rows are bounds.x minus 10 apart along z, so
         // neighbouring rows overlap by 10. For example, bounds.x of 60 gives rows 50 apart. Side
@@ -68,7 +68,7 @@ public class LevelGenerator : MonoBehaviour
         Vector3 segmentSize = MeshCenter.bounds.size;
 
         // A slot flagged as existing is left untouched.
-        if (!segmentBool)
+        if (!segmentExists)
         {
             if (x == 0 && y == 0)
             {
