@@ -6,7 +6,7 @@ public class BottomMenuManager : MonoBehaviour
     public delegate void LookUp();
     public static event LookUp OnLookUp;
     public delegate void LookDown();
-    public static event LookUp OnLookDown;
+    public static event LookDown OnLookDown;
 
     [Range(360f, 0f)]
     public float from;
