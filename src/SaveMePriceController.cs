@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class SaveMePriceController : MonoBehaviour
 {
-    UnityEngine.UI.Button btn { get { return GetComponent<UnityEngine.UI.Button>(); } }
+    Button btn { get { return GetComponent<Button>(); } }
 
     public Text PriceText;
     int _price = 3;
