@@ -28,7 +28,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J1_PlayButtonStartsTheFrozenRun()
+    public void PlayButtonStartsTheFrozenRun()
     {
         Assert.True(IsOpen("Start Menu"));
         AssertRunning(false);
@@ -39,7 +39,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J2_YawFollowsTheHeadLessItsRollAndTheRigAndFootstepsFollow()
+    public void YawFollowsTheHeadLessItsRollAndTheRigAndFootstepsFollow()
     {
         Play();
         Look(0f, 30f, 10f);
@@ -69,7 +69,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J3_LookingUpJumpsOnceWhileGroundedAndLookingDownCrouches()
+    public void LookingUpJumpsOnceWhileGroundedAndLookingDownCrouches()
     {
         Play();
         Look(330f, 0f, 0f);
@@ -104,7 +104,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J4_TouchingTheFrontRowReplacesTheRearRowAndMovesTheGridOn()
+    public void TouchingTheFrontRowReplacesTheRearRowAndMovesTheGridOn()
     {
         var before = Tiles;
         Assert.Equal(new[] { -19f, 0f, 19f }, before.Select(t => t.transform.position.x).Distinct().OrderBy(x => x));
@@ -124,7 +124,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J5_EachTilePlacesItsObjectsOnItsSpots()
+    public void EachTilePlacesItsObjectsOnItsSpots()
     {
         var obstacles = GameObject.FindGameObjectsWithTag("Obstacle").Select(o => o.transform.root).ToArray();
         foreach (var tile in Tiles.Where(t => t.name != "Start Tile"))
@@ -138,7 +138,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J6_APointScoresOnceAndIsRemoved()
+    public void APointScoresOnceAndIsRemoved()
     {
         Play();
         int points = GameObject.FindGameObjectsWithTag("Point").Length;
@@ -152,7 +152,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J7_ACoinAddsCashWithItsSoundAndCoinsSpin()
+    public void ACoinAddsCashWithItsSoundAndCoinsSpin()
     {
         Play();
         var coin = GameObject.FindGameObjectsWithTag("Coin").First();
@@ -169,7 +169,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J8_AnObstacleEndsTheRunAndSlowMoHoldsTheTimeScale()
+    public void AnObstacleEndsTheRunAndSlowMoHoldsTheTimeScale()
     {
         Play();
         Touch("Point");
@@ -195,7 +195,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J9_SaveMeCostsThreeThenNineWhenCashCoversItAndTheNextDeathSavesAgain()
+    public void SaveMeCostsThreeThenNineWhenCashCoversItAndTheNextDeathSavesAgain()
     {
         PlayerPrefs.SetInt("Cash", 2);
         Play();
@@ -222,7 +222,7 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
-    public void J10_LookingDownPausesAndLookingUpResumes()
+    public void LookingDownPausesAndLookingUpResumes()
     {
         Play();
         Look(60f, 0f, 0f);

@@ -17,7 +17,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J11_OneMenuAtATimeTakesInputOnlyWhenOpenAndPlayLoadsGameplay()
+    public void OneMenuAtATimeTakesInputOnlyWhenOpenAndPlayLoadsGameplay()
     {
         Assert.True(IsOpen("Main Menu"));
         Assert.False(Click("Settings Back Button"));
@@ -36,7 +36,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J12_HighScoresAreShownAndZeroedWhenTheResetObjectStarts()
+    public void HighScoresAreShownAndZeroedWhenTheResetObjectStarts()
     {
         Assert.Equal("HIGH SCORE: 0", Get<Text>("High Score Text").text);
         Assert.True(PlayerPrefs.HasKey("HighScore3"));
@@ -54,7 +54,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J13_VolumeReachesTheMixersOnlyUnmutedAndMuteRestoresTheSavedVolume()
+    public void VolumeReachesTheMixersOnlyUnmutedAndMuteRestoresTheSavedVolume()
     {
         OpenSettings();
         Assert.True(Slide("Volume Slider", -20f));
@@ -78,7 +78,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J14_QualitySlidersPickTheLevelAtStartAndResetPutsTheDefaultsBack()
+    public void QualitySlidersPickTheLevelAtStartAndResetPutsTheDefaultsBack()
     {
         OpenSettings();
         Slide("Graphics Slider", 3f);
